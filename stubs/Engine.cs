@@ -7,7 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -82,15 +81,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        internal IEnumerable<T> GetComponentsInChildren<T>()
-        {
-            foreach (T c in components.OfType<T>()) yield return c;
-            foreach (Transform child in transform.children.ToArray())
-            {
-                foreach (T c in child.gameObject.GetComponentsInChildren<T>()) yield return c;
-            }
-        }
-
         /// <summary>Calls the method of that name, private ones included, on every component.</summary>
         public void SendMessage(string methodName, object value = null)
         {
@@ -153,9 +143,11 @@ namespace UnityEngine
             Engine.Call(this, "Awake");
         }
 
+        /// <summary>Runs to the first yield at once, then on in the frames to come.</summary>
         public void StartCoroutine(IEnumerator routine)
         {
-            Engine.coroutines.Add(new Engine.Routine { owner = this, steps = routine });
+            Engine.Routine r = new Engine.Routine { owner = this, steps = routine };
+            if (r.Step()) Engine.coroutines.Add(r);
         }
     }
 
@@ -220,6 +212,13 @@ namespace UnityEngine
             internal MonoBehaviour owner;
             internal IEnumerator steps;
             internal float wait;
+
+            internal bool Step()
+            {
+                if (!steps.MoveNext()) return false;
+                wait = steps.Current is WaitForSeconds w ? w.seconds : 0;
+                return true;
+            }
         }
 
         internal const float frameTime = 0.02f;
@@ -300,17 +299,20 @@ namespace UnityEngine
         {
             keysDown = keysNext;
             keysNext = new HashSet<KeyCode>();
-            MonoBehaviour[] all = objects.ToArray().Where(o => o.activeInHierarchy)
-                .SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
-            foreach (MonoBehaviour b in all)
+            MonoBehaviour[] all;
+            // Scripts that a Start creates start in the same frame, before any Update.
+            do
             {
-                b.Wake();
-                if (!b.started && Live(b))
+                all = objects.ToArray().Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
+                foreach (MonoBehaviour b in all) b.Wake();
+                all = all.Where(b => !b.started).ToArray();
+                foreach (MonoBehaviour b in all)
                 {
                     b.started = true;
-                    Call(b, "Start");
+                    if (Live(b)) Call(b, "Start");
                 }
-            }
+            } while (all.Length > 0);
+            all = objects.ToArray().Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
             foreach (string step in new[] { "FixedUpdate", "Update" })
             {
                 foreach (MonoBehaviour b in all)
@@ -322,14 +324,7 @@ namespace UnityEngine
             {
                 r.wait -= Time.deltaTime;
                 if (r.wait > 0 || !Live(r.owner)) continue;
-                if (r.steps.MoveNext())
-                {
-                    r.wait = r.steps.Current is WaitForSeconds w ? w.seconds : 0;
-                }
-                else
-                {
-                    coroutines.Remove(r);
-                }
+                if (!r.Step()) coroutines.Remove(r);
             }
             foreach (MonoBehaviour b in all)
             {
@@ -342,8 +337,13 @@ namespace UnityEngine
             toDestroy.Clear();
         }
 
+        /// <summary>Scripts of an object that is to be destroyed get no more calls.</summary>
         static bool Live(MonoBehaviour b)
         {
+            for (Transform t = b.transform; t != null; t = t.parent)
+            {
+                if (toDestroy.Contains(t.gameObject)) return false;
+            }
             return b && b.gameObject.activeInHierarchy;
         }
 
@@ -387,8 +387,15 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                // As in the engine, a script's exception is logged and the frame goes on.
+                Console.Error.WriteLine(e.InnerException.GetType().Name + " in " + m.DeclaringType.Name + "." + m.Name + ": " + e.InnerException.Message);
             }
+        }
+
+        /// <summary>The active objects, oldest first.</summary>
+        public static IEnumerable<GameObject> Objects()
+        {
+            return objects.Where(o => o.activeInHierarchy);
         }
 
         internal static IEnumerable<T> All<T>()
