@@ -307,7 +307,6 @@ public static class Scenes
         scene.friction = new[] { 0.5f, 0.1f, 0.4f }[n];
         scene.gravity = new[] { -30f, -30f, -25f }[n];
         scene.iconvalue = new[] { 5, 10, 15 }[n];
-        scene.showItemCount = 2;
         scene.issmoke = n == 1;
         scene.isrock = n != 1;
         scene.rockColor = n == 2 ? new Color(0.9f, 0.7f, 0.4f, 1) : new Color(0.4f, 0.3f, 0.2f, 1);
@@ -320,7 +319,7 @@ public static class Scenes
         GameObject start = Obj("StartRoad", scene.transform);
         scene.roadList.Add(Spline(start, 0, 0, 40, 0, 80, 5, 100, 0));
         start.AddComponent<Huan>();
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 5; i++)
         {
             GameObject piece = Obj("random", scene.transform, 0, -100);
             RomdamRoad r = piece.AddComponent<RomdamRoad>();

@@ -62,6 +62,6 @@ public abstract class GameTest
     /// <summary>Drives on until the custom piece with the pickups lies on the road.</summary>
     protected static void ReachPickups()
     {
-        Do("move Car 150 3", "wait 0.1", "move Car 300 3", "wait 0.1");
+        for (int x = 150; x <= 600; x += 150) Do("move Car " + x + " 3", "wait 0.1");
     }
 }
