@@ -64,6 +64,10 @@ public class MenuTests : GameTest
         Assert.Equal("Arctic", Main.nowScene);
         Assert.Equal("Level 1:goal 200m\nBest:0m", Text("Scene2Text"));
         Assert.Equal(1, PlayerPrefs.GetInt("ArcticIsLock", 0));
+        Do("tap RightButton", "wait 1");
+        Assert.Equal("Desert", Text("NameL"));
+        Assert.Equal("", Text("NameR"));
+        Assert.Equal("Arctic", Main.nowScene);
     }
 
     [Fact]

@@ -20,6 +20,7 @@ public class RunTests : GameTest
         Assert.Equal(3, Run.nosTime);
         Assert.Equal(40, Find<Car>("Car").motoSpeed);
         Assert.Equal(new Vector3(10, 3, 0), Body.transform.position);
+        Assert.Equal(new Vector3(10, 3, 0), Find<Transform>("CameraRig").position);
         string s = Screen();
         Assert.Contains("Distance: 0m", s);
         Assert.Contains("BannerText: Level1:goal / 200m", s);
@@ -85,6 +86,7 @@ public class RunTests : GameTest
         Assert.Equal("Flip+30", Text("BonusText"));
         Do("wait 0.7");
         Assert.Equal("Air Time+5", Text("BonusText"));
+        Assert.Contains("sounds: hitroad, showbouns2\n", Screen());
         Assert.Equal(40, Main.iconNumber);
         Assert.Equal("40", Text("RunCoins"));
         Assert.Equal(40, PlayerPrefs.GetInt("iconNumber", 0));
@@ -110,6 +112,7 @@ public class RunTests : GameTest
         Do("send Nos OnTriggerEnter", "wait 1.2");
         Assert.True(nos.isRuning);
         Assert.Equal(70, Find<Car>("Car").maxSpeed);
+        Assert.Equal(12, Find<Camera>("RunCamera").orthographicSize, 3);
         Assert.Contains("nosstart, nos, fly", Screen());
         Run.nosRuning = true;
         Do("wait 0.1");
