@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class AudioObject : MonoBehaviour
 {
-    public string audioID;
+    internal string audioID;
     public float pitch = 1;
 }
 
@@ -19,7 +19,7 @@ public static class AudioController
     /// <summary>Every sound started, in order; the host empties it when it has shown them.</summary>
     public static List<string> played = new List<string>();
     /// <summary>The sounds still playing (Play), until Stop or StopAll.</summary>
-    public static List<AudioObject> playing = new List<AudioObject>();
+    internal static List<AudioObject> playing = new List<AudioObject>();
 
     internal static void Clear()
     {

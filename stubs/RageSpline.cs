@@ -7,11 +7,11 @@ public class RageSplineStyle { }
 
 public class RageSpline : MonoBehaviour
 {
-    public List<Vector3> points = new List<Vector3>();
-    public List<Vector3> outControls = new List<Vector3>();
-    public RageSplineStyle style;
+    readonly List<Vector3> points = new List<Vector3>();
+    readonly List<Vector3> outControls = new List<Vector3>();
 
-    public void SetStyle(RageSplineStyle style) { this.style = style; }
+    /// <summary>Nothing is drawn, so the style is not kept.</summary>
+    public void SetStyle(RageSplineStyle style) { }
 
     public void AddPoint(int index, Vector3 position)
     {

@@ -211,6 +211,7 @@ public class RunTests : GameTest
         StartRun();
         Do("tap PauseButton", "wait 1");
         Assert.Equal(0, Time.timeScale);
+        Assert.Equal(0, AudioController.globalVolume);
         Assert.True(Run.ispause);
         float oil = Run.oil;
         Assert.Contains("ResumeButton: RESUME", Screen());
@@ -218,6 +219,7 @@ public class RunTests : GameTest
         Assert.Equal(oil, Run.oil);
         Do("tap ResumeButton", "wait 1");
         Assert.Equal(1, Time.timeScale);
+        Assert.Equal(1, AudioController.globalVolume);
         Assert.False(Run.ispause);
         Assert.DoesNotContain("ResumeButton", Screen());
 
