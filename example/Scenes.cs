@@ -103,7 +103,6 @@ public static class Scenes
 
         SelectUICtrl select = Add<SelectUICtrl>("SelectUI", ui.transform);
         ui.selectUICtrl = select;
-        main.iconText = Text("Coins", select.transform, "", 12, 9);
         for (int i = 0; i < 3; i++) select.tagList.Add(Sprite("Tag" + (i + 1), select.transform, "tag" + (i + 1), -6 + 6 * i, 9));
         select.nextButton = Button("NextButton", select.transform, "Next", 15, -9);
         select.nextButtonText = select.nextButton.GetComponent<tk2dTextMesh>();

@@ -10,7 +10,6 @@ public class GameMainCtrl : MonoBehaviour
 
 	public StartUICtrl startUICtrl;
 	public GameRunCtrl gameRunCtrl;
-	public tk2dTextMesh iconText;
 	
 	// The name "no" marks that no car or scene is chosen yet.
 	public CarData nowCarData=new CarData();
@@ -34,8 +33,6 @@ public class GameMainCtrl : MonoBehaviour
 		{
 			icon=value;
 			PlayerPrefs.SetInt("iconNumber",icon);
-			iconText.text=""+icon;
-			iconText.Commit();
 		}
 	}
 	
@@ -43,7 +40,7 @@ public class GameMainCtrl : MonoBehaviour
 	{
 		singleton=this;
 		nowCarData.name="no";
-		iconNumber=PlayerPrefs.GetInt("iconNumber",0);
+		icon=PlayerPrefs.GetInt("iconNumber",0);
 		// SetSound saves the two switches; both start on.
 		AudioController.isMusicOn=PlayerPrefs.GetInt("ismusicon",1)==1;
 		AudioController.isSoundEffectOn=PlayerPrefs.GetInt("issoundon",1)==1;
