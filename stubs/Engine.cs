@@ -235,7 +235,7 @@ namespace UnityEngine
         public static bool quit;
 
         /// <summary>An empty world, time scale 1, empty in-memory PlayerPrefs, no prefabs.</summary>
-        public static void Reset(int seed = 1)
+        public static void Reset()
         {
             foreach (GameObject o in objects.ToArray()) Remove(o);
             objects.Clear();
@@ -246,7 +246,7 @@ namespace UnityEngine
             keysDown.Clear();
             quit = false;
             Time.timeScale = 1;
-            Random.rng = new System.Random(seed);
+            Random.rng = new System.Random(1);
             PlayerPrefs.Open(null);
             AudioController.Clear();
         }
@@ -382,8 +382,7 @@ namespace UnityEngine
         {
             try
             {
-                object result = m.Invoke(target, args);
-                if (result is IEnumerator routine && target is MonoBehaviour b) b.StartCoroutine(routine);
+                m.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
