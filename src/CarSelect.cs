@@ -75,14 +75,14 @@ public class CarSelect : MonoBehaviour {
 
         if (nowPage * 2 < list.Count)
         {
-            HOTween.Pause(list[nowPage * 2].gameObject);
+            HOTween.Pause(list[nowPage * 2].transform);
             HOTween.To(list[nowPage * 2].transform, 1, new TweenParms().Prop("localRotation", Quaternion.Euler(0, 0, Random.Range(-10f, 10f))).Ease(EaseType.EaseOutExpo));
         }
 
 
         if (nowPage * 2 + 1 < list.Count)
         {
-            HOTween.Pause(list[nowPage * 2 + 1].gameObject);
+            HOTween.Pause(list[nowPage * 2 + 1].transform);
             HOTween.To(list[nowPage * 2 + 1].transform, 1, new TweenParms().Prop("localRotation", Quaternion.Euler(0, 0, Random.Range(-10f, 10f))).Ease(EaseType.EaseOutExpo));
         }
     }
@@ -90,7 +90,7 @@ public class CarSelect : MonoBehaviour {
     public void Left()
     {
         // Ignores presses while the carousel is still sliding.
-        if (HOTween.IsTweening(gameObject)) return;
+        if (HOTween.IsTweening(transform)) return;
         if (nowPage > 0)
         {
             nowPage--;
@@ -119,7 +119,7 @@ public class CarSelect : MonoBehaviour {
 
     public void Right()
     {
-        if (HOTween.IsTweening(gameObject)) return;
+        if (HOTween.IsTweening(transform)) return;
         if (nowPage < MaxCount)
         {
             nowPage++;

@@ -53,19 +53,19 @@ public class SceneSelectCtrl : MonoBehaviour {
         // random tilt.
         if (nowPage * 2 < list.Count)
         {
-            Holoville.HOTween.HOTween.Pause(list[nowPage * 2].gameObject);
+            Holoville.HOTween.HOTween.Pause(list[nowPage * 2].transform);
             Holoville.HOTween.HOTween.To(list[nowPage * 2].transform, 1.0f, new Holoville.HOTween.TweenParms().Prop("localRotation", Quaternion.Euler(0, 0, Random.Range(-10f, 10f))).Ease(Holoville.HOTween.EaseType.EaseOutExpo));
         }
         if (nowPage * 2 + 1 < list.Count)
         {
-            Holoville.HOTween.HOTween.Pause(list[nowPage * 2 + 1].gameObject);
+            Holoville.HOTween.HOTween.Pause(list[nowPage * 2 + 1].transform);
             Holoville.HOTween.HOTween.To(list[nowPage * 2 + 1].transform, 1.0f, new Holoville.HOTween.TweenParms().Prop("localRotation", Quaternion.Euler(0, 0, Random.Range(-10f, 10f))).Ease(Holoville.HOTween.EaseType.EaseOutExpo));
         }
     }
     public void Left()
     {
         // Ignored while a page slide is still running.
-        if (Holoville.HOTween.HOTween.IsTweening(gameObject))
+        if (Holoville.HOTween.HOTween.IsTweening(transform))
         {
             return;
         }
@@ -93,7 +93,7 @@ public class SceneSelectCtrl : MonoBehaviour {
     }
     public void Right()
     {
-        if (Holoville.HOTween.HOTween.IsTweening(gameObject))
+        if (Holoville.HOTween.HOTween.IsTweening(transform))
         {
             return;
         }

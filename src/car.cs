@@ -233,7 +233,7 @@ public class Car : MonoBehaviour {
             lwheelb.brakeTorque = 50.0f;
             rwheelb.brakeTorque = 50.0f;
 
-            motoAudio.audio.pitch = 0.0f;
+            if (motoAudio) motoAudio.audio.pitch = 0.0f;
 
             // Runs once per game over.
             if (!deadOver)
@@ -356,10 +356,10 @@ public class Car : MonoBehaviour {
                 rwheelb.motorTorque = 0;
 
                 lwheel.brakeTorque = 10.0f;
-                rwheel.brakeTorque = 0.0f;
+                rwheel.brakeTorque = 10.0f;
 
-                lwheelb.brakeTorque = 0.0f;
-                rwheelb.brakeTorque = 0.0f;
+                lwheelb.brakeTorque = 10.0f;
+                rwheelb.brakeTorque = 10.0f;
                 if (gameRunCtrl.carIsGround && lwheel.rpm == 0)
                 {
                     breakOver = true;

@@ -201,6 +201,11 @@ public class RunTests : GameTest
         Assert.Equal("diver1heardead", Find<tk2dSprite>("Head").spriteName);
         Assert.Equal("GameRun", Find<Transform>("Driver").parent.gameObject.name);
         Assert.Contains("dead", Screen());
+        // With no engine sound the car still caps its speed after the crash.
+        Find<Car>("Car").motoAudio = null;
+        Body.velocity = new Vector3(100, 0, 0);
+        Engine.Frame();
+        Assert.Equal(30, Body.velocity.magnitude, 3);
         Do("wait 5");
         Assert.Equal("Start", Text("NextButton"));
     }
