@@ -133,36 +133,36 @@ public class CarData
 		SaveData();
 	}
 
-	public int ReadLevel(string _name){
-        if (_name == "ENGINE")
+	public int ReadLevel(string type){
+        if (type == "ENGINE")
         {
             return engineLevel;
         }
-        if (_name == "TIRES")
+        if (type == "TIRES")
         {
             return tiresLevel;
         }
-        if (_name == "SUSPENSION")
+        if (type == "SUSPENSION")
         {
             return suspensionLevel;
         }
-        if (_name == "4WD")
+        if (type == "4WD")
         {
             return speicialLevel;
         }
-        if (_name == "MID-AIR CONTROL")
+        if (type == "MID-AIR CONTROL")
         {
             return speicialLevel;
         }
-        if (_name == "STABILITY")
+        if (type == "STABILITY")
         {
             return speicialLevel;
         }
-        if (_name == "FUEL")
+        if (type == "FUEL")
         {
             return speicialLevel;
         }
-        if (_name == "NOS")
+        if (type == "NOS")
         {
             return speicialLevel;
         }
@@ -171,17 +171,17 @@ public class CarData
         return -1;
     }
 
-	public int ReadMaxLevel(string _name){
-        if (_name == "ENGINE")
+	public int ReadMaxLevel(string type){
+        if (type == "ENGINE")
         {
             // Max level is Cut+1 because levels start at 1, e.g. Cut 4 gives levels 1 to 5.
             return engineCut+1;
         }
-        if (_name == "TIRES")
+        if (type == "TIRES")
         {
             return tiresCut+1;
         }
-        if (_name == "SUSPENSION")
+        if (type == "SUSPENSION")
         {
             return suspensionCut+1;
         }

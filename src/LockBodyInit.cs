@@ -10,9 +10,9 @@ public class LockBodyInit : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         lockobj.transform.position=transform.position;
-        HingeJoint join= lockobj.AddComponent<HingeJoint>();
-        join.axis = new Vector3(0,0,1);
-        join.connectedBody = targrtBody;
+        HingeJoint joint= lockobj.AddComponent<HingeJoint>();
+        joint.axis = new Vector3(0,0,1);
+        joint.connectedBody = targrtBody;
         // Turned on only after the joint exists, so the body doesn't fall free before it is
         // attached.
         lockobj.rigidbody.isKinematic = false;

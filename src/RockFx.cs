@@ -17,12 +17,12 @@ public class RockFx : MonoBehaviour {
 	void Start () {
         bodytransform = body.gameObject.transform;
         h.emit = false;
-        Color soli = GameMainCtrl.GetSingleton().gameRunCtrl.scene.rockColor;
+        Color rockColor = GameMainCtrl.GetSingleton().gameRunCtrl.scene.rockColor;
         Color[] colors = c.colorAnimation;
         // Keeps each colour-animation key's alpha and swaps its RGB for the scene colour.
         for (int i = 0; i < colors.Length; i++)
         {
-            colors[i] = new Color(soli.r,soli.g,soli.b, colors[i].a);
+            colors[i] = new Color(rockColor.r,rockColor.g,rockColor.b, colors[i].a);
         }
         c.colorAnimation = colors;
 	}

@@ -70,11 +70,11 @@ public class RomdamRoad : MonoBehaviour {
 	/// </summary>
 	public void ReNew()
 	{
-	   float temp=0;
+	   float lastX=0;
        for (int i=0; i<line.GetPointCount(); i++) 
 	   {
-		  line.SetPoint(i,new Vector3(temp+Random.Range(minPoint.x,maxPoint.x),Random.Range(minPoint.y,maxPoint.y),0),new Vector3(Random.Range(minoutCtrl.x,maxoutCtrl.x),Random.Range(minoutCtrl.y,maxoutCtrl.y),0));
-		  temp=line.GetPosition(i).x;
+		  line.SetPoint(i,new Vector3(lastX+Random.Range(minPoint.x,maxPoint.x),Random.Range(minPoint.y,maxPoint.y),0),new Vector3(Random.Range(minoutCtrl.x,maxoutCtrl.x),Random.Range(minoutCtrl.y,maxoutCtrl.y),0));
+		  lastX=line.GetPosition(i).x;
 		  if(i==0||i==line.GetPointCount()-1)
 		  {
 			 // First and last handles are fixed flat (200,0,0) so next-to-each-other stretches
@@ -84,30 +84,30 @@ public class RomdamRoad : MonoBehaviour {
 		  
 		  if(lineb)
 		  {
-		      Vector3 temp1=line.GetPositionWorldSpace(i);
+		      Vector3 upperPoint=line.GetPositionWorldSpace(i);
 			  // The upper spline follows the road linebHeight higher, plus 100 at the very first
 			  // and last stretches of the scene.
-			  temp1.y+=linebHeight;
+			  upperPoint.y+=linebHeight;
 		      if(GameMainCtrl.GetSingleton().gameRunCtrl.scene.nowItemCount==GameMainCtrl.GetSingleton().gameRunCtrl.scene.showItemCount&&i==line.GetPointCount()-1)
 		      {
-			    temp1.y+=100;
+			    upperPoint.y+=100;
 		      }
               if (GameMainCtrl.GetSingleton().gameRunCtrl.scene.nowItemCount == 1 && i == 0)
 		      {
-			    temp1.y+=100;
+			    upperPoint.y+=100;
 		      }
-			  lineb.SetPointWorldSpace(i,temp1,new Vector3(Random.Range(minoutCtrl.x,maxoutCtrl.x),Random.Range(minoutCtrl.y,maxoutCtrl.y),0));
+			  lineb.SetPointWorldSpace(i,upperPoint,new Vector3(Random.Range(minoutCtrl.x,maxoutCtrl.x),Random.Range(minoutCtrl.y,maxoutCtrl.y),0));
 		  }
 		  if(spriteName.Length>0)
 		  {
 			    // Assumes sprilist has at least as many entries as the spline has points.
 			    sprilist[i].SetSprite(GameMainCtrl.GetSingleton().gameRunCtrl.scene.sceneData,spriteName[Random.Range(0,spriteName.Length)]);
-			    Vector3 temp1=line.GetPositionWorldSpace(i);
-				temp1.z+=10;
-				sprilist[i].transform.position=temp1;
-				float temp2=Random.Range(15f,20f);
+			    Vector3 spritePosition=line.GetPositionWorldSpace(i);
+				spritePosition.z+=10;
+				sprilist[i].transform.position=spritePosition;
+				float size=Random.Range(15f,20f);
 				// Random size 15 to 20, placed 10 units behind the road.
-				sprilist[i].transform.localScale=new Vector3(temp2,temp2,1);
+				sprilist[i].transform.localScale=new Vector3(size,size,1);
 		  }
        }
 

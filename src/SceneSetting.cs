@@ -129,11 +129,11 @@ public class SceneSetting : MonoBehaviour
 		}
 	}
 	
-	public void UpdataRoad(Vector3 _vec)
+	public void UpdataRoad(Vector3 carPosition)
 	{	
 		// Drops the oldest piece once its end is more than 108 units behind the car; random pieces
 		// are reset to return to the pool.
-		if(roadList[0].GetPositionWorldSpace(roadList[0].GetPointCount()-1).x<_vec.x-108)
+		if(roadList[0].GetPositionWorldSpace(roadList[0].GetPointCount()-1).x<carPosition.x-108)
 		{
 			if(roadList[0].gameObject.name=="random")
 			{
@@ -153,7 +153,7 @@ public class SceneSetting : MonoBehaviour
 		}
 		
 		// Extends the road while its end is less than 108 units ahead of the car.
-		if(roadList[roadList.Count-1].GetPositionWorldSpace(roadList[roadList.Count-1].GetPointCount()-1).x<_vec.x+108)
+		if(roadList[roadList.Count-1].GetPositionWorldSpace(roadList[roadList.Count-1].GetPointCount()-1).x<carPosition.x+108)
 		{
 			StartCoroutine( AddNewRoad());
 		}

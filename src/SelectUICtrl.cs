@@ -38,9 +38,9 @@ public class SelectUICtrl : MonoBehaviour
     	leftButton.ButtonPressedEvent+=LeftButton;
     	rightBution.ButtonPressedEvent+=RightButton;
     	
-    	foreach(tk2dSprite i in tagList)
+    	foreach(tk2dSprite tag in tagList)
     	{
-    		i.scale=new Vector3(0.8f,0.8f,1);
+    		tag.scale=new Vector3(0.8f,0.8f,1);
     	}
     	
     	nextButton.ButtonUpEvent+=OnNext;
@@ -56,12 +56,12 @@ public class SelectUICtrl : MonoBehaviour
 		tagList[0].scale=new Vector3(1.2f,1.2f,1);
 	}
 	
-	public void ShowName(string str1,string str2)
+	public void ShowName(string leftName,string rightName)
 	{
-		nameL.text=str1;
+		nameL.text=leftName;
 		nameL.Commit();
 		
- 		nameR.text=str2;
+ 		nameR.text=rightName;
 		nameR.Commit();
 		
 		// Stops any running fade so a fast repeat call restarts from transparent instead of
@@ -180,16 +180,16 @@ public class SelectUICtrl : MonoBehaviour
 	}
 			
 	// Show the big tag on the right index.
-	private void BigTag(int j)
+	private void BigTag(int index)
 	{		
-		foreach(tk2dSprite i in tagList)
+		foreach(tk2dSprite tag in tagList)
 		{			
-			HOTween.To(i,0.8f,new TweenParms().Prop("scale",new Vector3(0.8f,0.8f,1)).Ease(EaseType.EaseOutExpo));	
+			HOTween.To(tag,0.8f,new TweenParms().Prop("scale",new Vector3(0.8f,0.8f,1)).Ease(EaseType.EaseOutExpo));	
 		}
 		//Pause the tween 
-		HOTween.Pause(tagList[j]);
+		HOTween.Pause(tagList[index]);
 		
-		HOTween.To(tagList[j],0.8f,new TweenParms().Prop("scale",new Vector3(1.2f,1.2f,1)).Ease(EaseType.EaseOutElastic));
+		HOTween.To(tagList[index],0.8f,new TweenParms().Prop("scale",new Vector3(1.2f,1.2f,1)).Ease(EaseType.EaseOutElastic));
 	}
 
 	//_______________Left and Rigth buttons______________

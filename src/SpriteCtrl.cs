@@ -34,9 +34,9 @@ public class SpriteCtrl : MonoBehaviour
 			int i=0;
 			// Shows the first queued entry; returning right after RemoveAt avoids changing the
 			// list mid-loop.
-			foreach(string j in list)
+			foreach(string banner in list)
 			{
-				if(j=="ShowReachLevel")
+				if(banner=="ShowReachLevel")
 				{
 					eye.localScale=new Vector3(0,0,0);
 					// Each level spans 200 m, so level 3 reads 600m.
@@ -52,7 +52,7 @@ public class SpriteCtrl : MonoBehaviour
 				}
 				
 				
-				if(j=="ShowCompleteLevel")
+				if(banner=="ShowCompleteLevel")
 				{
 					eye.localScale=new Vector3(1,1,1);
 					text.text="Level"+valueList[i]+"\nCompleted:\n"+valueList[i]*200+"m";
@@ -69,7 +69,7 @@ public class SpriteCtrl : MonoBehaviour
 					return;
 				}
 				
-				if(j=="ShowNewRecord")
+				if(banner=="ShowNewRecord")
 				{
 					eye.localScale=new Vector3(1,1,1);
 					text.text="New Record!";
