@@ -89,44 +89,43 @@ public class CarData
     }
 
 	public void Upgrade(){
-		string type = buyType;
         // Costs 100 coins times the current level, e.g. level 3 to 4 costs 300. The balance is not
         // checked here.
-        GameMainCtrl.GetSingleton().iconNumber -= ReadLevel(type)*100;
-		if(type == "ENGINE"){
+        GameMainCtrl.GetSingleton().iconNumber -= ReadLevel(buyType)*100;
+		if(buyType == "ENGINE"){
             // Each upgrade adds one equal step, e.g. Min 30, Max 50, Cut 4 adds 5 per level.
             maxSpeed += (maxSpeedMax - maxSpeedMin) / engineCut;
             motoSpeed += (motoSpeedMax - motoSpeedMin) / engineCut;
 			engineLevel += 1;
         }
-		if(type == "TIRES"){
+		if(buyType == "TIRES"){
 			carWheelFriction += (carWheelFrictionMax - carWheelFrictionMin)/tiresCut;
 			tiresLevel += 1;
         }
-		if(type == "SUSPENSION"){
+		if(buyType == "SUSPENSION"){
 			wheelDamper += (wheelDamperMax- wheelDamperMin)/suspensionCut;
 			suspensionLevel += 1;
         }
 		// All special types share one level counter, so the car's one special option decides which
 		// stat it raises.
-		if(type == "4WD"){
+		if(buyType == "4WD"){
 			wheel4 += (wheel4Max- wheel4Min)/speicialCut;
 			speicialLevel += 1;
         }
-		if(type == "MID-AIR CONTROL"){
+		if(buyType == "MID-AIR CONTROL"){
             carTorque += (carTorqueMax - carTorqueMin) / speicialCut;
 			speicialLevel += 1;
         }
-		if(type == "STABILITY"){
+		if(buyType == "STABILITY"){
 			downForce += (downForceMax - downForceMin)/speicialCut;
 			speicialLevel += 1;
         }
-		if(type == "FUEL"){
+		if(buyType == "FUEL"){
 			// Fuel goes down by each step, moving from Max toward Min.
 			oilSpeed -= (oilSpeedMax - oilSpeedMin)/speicialCut;
 			speicialLevel += 1;
         }
-		if(type == "NOS"){
+		if(buyType == "NOS"){
 			nosTime += (nosTimeMax - nosTimeMin)/speicialCut;
 			speicialLevel += 1;
         }
