@@ -57,7 +57,7 @@ public class Car : MonoBehaviour {
     GameRunCtrl gameRunCtrl;
     void Start()
     {
-        StupCarData();
+        SetupCarData();
         // Baseline top speed to settle back to once the nitro boost ends.
         oldMaxSpeed = maxSpeed;
 
@@ -112,7 +112,7 @@ public class Car : MonoBehaviour {
         rwheelb.forwardFriction = wfc2;
     }
 
-    void StupCarData()
+    void SetupCarData()
     {
         maxSpeed = GameMainCtrl.GetSingleton().nowCarData.maxSpeed;
         motoSpeed = GameMainCtrl.GetSingleton().nowCarData.motoSpeed;
